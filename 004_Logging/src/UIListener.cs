@@ -13,15 +13,16 @@ namespace Logging
 	public class UIListener : CustomTraceListener
 	{
 		/// <summary>
-		/// Handler that receives the output
+		/// Handler that receives the output and the category of its entry
 		/// </summary>
-		public delegate void LogMessageReceivedHandler(string message);
+		public delegate void LogMessageReceivedHandler(string message, string category);
 
 		/// <summary>
 		/// Static, so every UIListener instance shares one subscriber list and any subscriber
 		/// receives output from all of them.
 		/// </summary>
 		private static event LogMessageReceivedHandler logMessageReceived = null;
+		private string category = Category.Information;
 		public static event LogMessageReceivedHandler LogMessageReceived
 		{
 			add
@@ -55,6 +56,7 @@ namespace Logging
 		{
 			// The formatter is applied only to LogEntry data; any other object is written through
 			// ToString.
+			category = source;
 			if ( data is LogEntry && this.Formatter != null )
 				this.WriteLine( this.Formatter.Format( data as LogEntry) );
 			else
@@ -70,7 +72,7 @@ namespace Logging
 			// With no subscribers, the message is dropped. Write and WriteLine both pass the text
 			// on unchanged, with no newline added.
 			if ( logMessageReceived != null )
-				logMessageReceived( message );
+				logMessageReceived( message, category );
 		}
 
 		/// <summary>
@@ -80,7 +82,7 @@ namespace Logging
 		public override void WriteLine(string message)
 		{
 			if ( logMessageReceived != null )
-				logMessageReceived( message );
+				logMessageReceived( message, category );
 		}
 	}
 }
