@@ -15,6 +15,22 @@ namespace PortalGenerator
 {
     public class Generator
     {
+        public delegate void LogMessageReceivedHandler(string message, string category);
+
+        /// <summary>
+        /// Every log line of a run, as UIListener passes it on, with its category.
+        /// </summary>
+        public static event LogMessageReceivedHandler LogMessageReceived;
+
+        static Generator()
+        {
+            UIListener.LogMessageReceived += delegate(string message, string category)
+            {
+                if (LogMessageReceived != null)
+                    LogMessageReceived(message, category);
+            };
+        }
+
         static private GeneratorParams _parms;
         private static Dictionary<string, string> _entscheidungsPunkte;
         private static List<AblaufEntscheidungspunkt> _ablaufESPData;
@@ -487,7 +503,7 @@ namespace PortalGenerator
 
                     // The Projektplan list looks up "Aufgaben", so the tasks must be written
                     // before the plan items refer to them by ID.
-                    String proaufgID = projektplanListe.Fields.AddLookup("Aufgabe", aufgaben.ID, false);
+                    String proaufgID = projektplanListe.Fields.AddLookup("Aktivitaet", aufgaben.ID, false);
                     projektplanListe.Fields[proaufgID].Update();
 
                     string nrFieldID = projektplanListe.Fields.Add("Nummer", SPFieldType.Integer, true);
@@ -719,13 +735,13 @@ namespace PortalGenerator
                 {
                     //ProjektId;Vorgangsname;Anfangsmonat;Anfangstermin;Endmonat;Endtermin;Jahr1;Jahr2;Jahr3;Jahr4;Jahr5;Jahr6;Jahr7;Jahr8;Jahr9;Jahr10;AufZeitEinheit;Jahr;Monat;Meilenstein;AnzMonate;Gliederungsnummer;Ebene;Vorgängernamen
 
-                    string[] fields = line.Split(delimiter, 6); // Wir brauchen eigentlich bloss line[0]-lime[5]
+                    string[] fields = line.Split(delimiter, 7); // Wir brauchen eigentlich bloss line[0]-lime[5]
                     ProjektplanItem item = new ProjektplanItem();
                     item.Nr = int.Parse(fields[0].Trim());
                     item.Vorgangsname = fields[1].Trim();
                     item.AnfangsTermin = DateTime.Parse(fields[3].Trim());
-                    item.EndTermin = DateTime.Parse(fields[4].Trim());
-                    // The milestone flag is read from the end of the sixth split part, which holds
+                    item.EndTermin = DateTime.Parse(fields[5].Trim());
+                    // The milestone flag is read from the end of the seventh split part, which holds
                     // the rest of the line including all later columns, so only a line whose last
                     // column ends in "Ja" is treated as a milestone.
                     if (fields[fields.GetUpperBound(0)].EndsWith("Ja")) // letzte Spalte!
@@ -941,9 +957,9 @@ namespace PortalGenerator
         {
             using (Tracer t = new Tracer("ReadProduktTemplateFile"))
             {
-                string filename = _parms.VorlagenDirectory;
+                string filename = _parms.TemplatesDirectory;
                 string groupDir = prod.Gruppe;
-                // The template path is VorlagenDirectory\group title\product name.rtf, with "/" in
+                // The template path is TemplatesDirectory\group title\product name.rtf, with "/" in
                 // the name turned into a space.
                 string produktFile = prod.Name.Replace("/", " ");
                 filename = filename + "\\" + groupDir + "\\" + produktFile + ".rtf";

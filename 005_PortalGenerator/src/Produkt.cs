@@ -1,6 +1,6 @@
 namespace PortalGenerator
 {
-    class Product
+    class Produkt
     {
         private string _group;
         private bool _hasProductTemplate;
@@ -12,9 +12,9 @@ namespace PortalGenerator
         /// Name reads and writes the _title field; there is no separate name field.
         /// </summary>
         public string Name { get { return _title; } set { _title = value; } }
-        public string Group { get { return _group; } set { _group = value; } }
-        public bool HasProductTemplate { get { return _hasProductTemplate; } set { _hasProductTemplate = value; } }
-        public string DecisionPoint { get { return _decisionPoint; } set { _decisionPoint = value; } }
+        public string Gruppe { get { return _group; } set { _group = value; } }
+        public bool HasProduktvorlage { get { return _hasProductTemplate; } set { _hasProductTemplate = value; } }
+        public string EntscheidungsPunkt { get { return _decisionPoint; } set { _decisionPoint = value; } }
         /// <summary>
         /// Stays null until assigned; the shown code never sets it.
         /// </summary>
