@@ -130,7 +130,7 @@ namespace PortalGeneratorStandaloneUI.Forms
             this.m_comboBoxWebApp.Name = "m_comboBoxWebApp";
             this.m_comboBoxWebApp.Size = new System.Drawing.Size(208, 21);
             this.m_comboBoxWebApp.TabIndex = 10;
-            this.m_comboBoxWebApp.TextChanged += new System.EventHandler(this.WebAppChanged);
+            this.m_comboBoxWebApp.SelectedIndexChanged += new System.EventHandler(this.WebAppChanged);
             // 
             // label1
             // 
@@ -264,7 +264,7 @@ namespace PortalGeneratorStandaloneUI.Forms
             this.m_comboBoxParentSite.Name = "m_comboBoxParentSite";
             this.m_comboBoxParentSite.Size = new System.Drawing.Size(208, 21);
             this.m_comboBoxParentSite.TabIndex = 12;
-            this.m_comboBoxParentSite.TextChanged += new System.EventHandler(this.UserSettingsChanged);
+            this.m_comboBoxParentSite.SelectedIndexChanged += new System.EventHandler(this.UserSettingsChanged);
             // 
             // label3
             // 
