@@ -50,6 +50,9 @@ namespace CollabXTWebParts
 
                 foreach (Meilenstein meilenstein in meilensteine)
                 {
+                    // Meilenstein zeichnen
+                    writer.Write("<strong>" + HttpUtility.HtmlEncode(meilenstein._name) + "</strong>");
+                    writer.Write("<br>");
                     // Milestones without predecessors render only their bold name.
                     if (meilenstein._vorgaenger.Count > 0)
                     {
@@ -106,9 +109,6 @@ namespace CollabXTWebParts
                         }
                         writer.Write("</table>");
                     }
-                    // Meilenstein zeichnen
-                    writer.Write("<strong>" + HttpUtility.HtmlEncode(meilenstein._name) + "</strong>");
-                    writer.Write("<br>");
                 }
             }
             catch (Exception e)
