@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
+using CristiPotlog.Controls;
 using PortalGenerator;
 using PortalGeneratorStandaloneUI.Forms;
 using Xunit;
@@ -75,6 +76,7 @@ namespace CollabXT.Tests
         /// </summary>
         private static void FillSettings(MainForm form, string siteUrl)
         {
+            Assert.True(Find<WizardPage>(form, "pageWelcome").Visible);
             Button(form, "Next >").PerformClick();
             Assert.False(Button(form, "Next >").Enabled);
 
