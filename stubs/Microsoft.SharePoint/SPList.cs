@@ -85,14 +85,14 @@ namespace Microsoft.SharePoint
             switch (templateType)
             {
                 case SPListTemplateType.PictureLibrary:
-                    list = new SPPictureLibrary(_web, title, description);
+                    list = new SPPictureLibrary(_web, title);
                     break;
                 case SPListTemplateType.DocumentLibrary:
                 case SPListTemplateType.XMLForm:
-                    list = new SPDocumentLibrary(_web, title, description);
+                    list = new SPDocumentLibrary(_web, title);
                     break;
                 default:
-                    list = new SPList(_web, title, description);
+                    list = new SPList(_web, title);
                     break;
             }
             _lists.Add(list);
@@ -159,7 +159,7 @@ namespace Microsoft.SharePoint
     {
         private int _lastItemID;
 
-        internal SPList(SPWeb web, string title, string description)
+        internal SPList(SPWeb web, string title)
         {
             ID = Guid.NewGuid();
             Title = title;
@@ -200,8 +200,8 @@ namespace Microsoft.SharePoint
     /// </summary>
     public class SPDocumentLibrary : SPList
     {
-        internal SPDocumentLibrary(SPWeb web, string title, string description)
-            : base(web, title, description)
+        internal SPDocumentLibrary(SPWeb web, string title)
+            : base(web, title)
         {
             Fields.Add("FileLeafRef", SPFieldType.File, false);
             Fields["FileLeafRef"].Title = "Name";
@@ -212,8 +212,8 @@ namespace Microsoft.SharePoint
 
     public class SPPictureLibrary : SPDocumentLibrary
     {
-        internal SPPictureLibrary(SPWeb web, string title, string description)
-            : base(web, title, description)
+        internal SPPictureLibrary(SPWeb web, string title)
+            : base(web, title)
         {
         }
     }
@@ -286,10 +286,5 @@ namespace Microsoft.SharePoint
         public string Name { get { return Url.Substring(Url.LastIndexOf('/') + 1); } }
         public SPListItem Item { get; private set; }
         internal byte[] Content { get; set; }
-
-        public byte[] OpenBinary()
-        {
-            return (byte[])Content.Clone();
-        }
     }
 }
