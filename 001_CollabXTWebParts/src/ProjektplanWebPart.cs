@@ -134,15 +134,15 @@ namespace CollabXTWebParts
 
             foreach (SPListItem item in projektplanList.Items)
             {
-                // The casts below require Meilenstein, Nummer and Vorgaenger to be filled on every
-                // row that reaches them. Vorgaenger is a ";#"-separated list of numbers.
+                // The casts below require Meilenstein and Nummer to be filled on every row that
+                // reaches them. Vorgaenger is a ";#"-separated list of numbers, or empty.
                 bool isMeilenstein = (bool)item["Meilenstein"];
                 if (isMeilenstein == true)
                 {
                     Meilenstein ms = new Meilenstein();
                     ms._name = (string)item["Titel"];
                     ms._nummer = (int)item["Nummer"];
-                    string vorgaengeraufgaben = (string)item["Vorgaenger"];
+                    string vorgaengeraufgaben = (string)item["Vorgaenger"] ?? "";
                     string[] vorNummern = vorgaengeraufgaben.Split(lookupSeperator, StringSplitOptions.RemoveEmptyEntries);
 
                     foreach (string vorNummer in vorNummern)

@@ -51,6 +51,17 @@ namespace CollabXT.Tests
         }
 
         [Fact]
+        public void ProjektplanShowsAMilestoneWithoutPredecessorsByNameOnly()
+        {
+            SPWeb web = Portal("wp-ohnevorgaenger");
+            web.Lists["Projektplan"].Items[4]["Vorgaenger"] = null;
+
+            string html = Render(web, OnPage<ProjektplanWebPart>(web));
+
+            Assert.StartsWith("<strong>Projekt definiert</strong><br><strong>Projekt abgeschlossen</strong><br><table", html);
+        }
+
+        [Fact]
         public void ProjektplanPrintsTheExceptionForATaskWithoutDueDate()
         {
             SPWeb web = Portal("wp-ohnedatum");
