@@ -102,6 +102,7 @@ namespace CollabXTWebParts
 
                     produkte.Add("<td>" + ampelHtml + "</td><td>" + html + "</td>");
                 }
+                web.Dispose();
             }
             return produkte;
         }

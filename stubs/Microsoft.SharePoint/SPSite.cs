@@ -10,7 +10,7 @@ namespace Microsoft.SharePoint
     /// A handle on the farm's one site collection, whose URL is the appSettings value
     /// "SharePoint.SiteCollectionUrl" of the running program (default http://localhost).
     /// </summary>
-    public class SPSite
+    public class SPSite : IDisposable
     {
         private static SPWeb _rootWeb;
         private readonly Uri _requested;
@@ -45,6 +45,13 @@ namespace Microsoft.SharePoint
         }
 
         public string Url { get { return RootWeb.Url; } }
+
+        /// <summary>
+        /// Releases the handle on the site collection; the farm keeps its webs.
+        /// </summary>
+        public void Dispose()
+        {
+        }
 
         /// <summary>
         /// Every web of the collection, the root first.

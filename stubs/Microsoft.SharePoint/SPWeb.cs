@@ -10,7 +10,7 @@ using Microsoft.SharePoint.WebPartPages;
 
 namespace Microsoft.SharePoint
 {
-    public class SPWeb
+    public class SPWeb : IDisposable
     {
         private readonly SPWeb _parent;
         private readonly Dictionary<string, List<WebPart>> _pages = new Dictionary<string, List<WebPart>>(StringComparer.OrdinalIgnoreCase);
@@ -39,6 +39,13 @@ namespace Microsoft.SharePoint
         public SPFieldCollection Fields { get; private set; }
         public SPListTemplateCollection ListTemplates { get; private set; }
         public SPNavigation Navigation { get; private set; }
+
+        /// <summary>
+        /// Releases the handle on the web; the in-memory web itself stays in the farm.
+        /// </summary>
+        public void Dispose()
+        {
+        }
 
         /// <summary>
         /// The site columns of this web and of its parents.
