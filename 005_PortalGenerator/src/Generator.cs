@@ -91,11 +91,11 @@ namespace PortalGenerator
         {
             using (Tracer t = new Tracer("CreateMainSite"))
             {
+                SPSite site = null;
+                SPWeb web = null;
+                SPWeb newWeb = null;
                 try
                 {
-                    SPSite site;
-                    SPWeb web;
-                    SPWeb newWeb;
                     //
                     // Create a new subSite
                     //
@@ -114,6 +114,15 @@ namespace PortalGenerator
                     Log.AddError("Fehler beim Anlegen der Hauptseite des Portals", 3, TraceEventType.Error,
                                                  "Error", 6, e);
                     return false;
+                }
+                finally
+                {
+                    if (newWeb != null)
+                        newWeb.Dispose();
+                    if (web != null)
+                        web.Dispose();
+                    if (site != null)
+                        site.Dispose();
                 }
 
                 return true;
@@ -170,8 +179,8 @@ namespace PortalGenerator
                 try
                 {
                     XmlDocument doc = new XmlDocument();
-                    XmlTextReader reader = new XmlTextReader(_parms.VMXTFile);
-                    doc.Load(reader);
+                    using (XmlTextReader reader = new XmlTextReader(_parms.VMXTFile))
+                        doc.Load(reader);
 
 
 
@@ -223,10 +232,12 @@ namespace PortalGenerator
         {
             using (Tracer t = new Tracer("BuildProjectPortal"))
             {
+                SPSite site = null;
+                SPWeb web = null;
                 try
                 {
-                    SPSite site = new SPSite(_parms.FullSiteURL);
-                    SPWeb web = site.OpenWeb();
+                    site = new SPSite(_parms.FullSiteURL);
+                    web = site.OpenWeb();
 
                     Log.AddInformation("Bearbeitungszustand Auswahlfeld als Webseitespalte anlegen", 1, TraceEventType.Information,
                             "Information", 6);
@@ -482,6 +493,7 @@ namespace PortalGenerator
                         mananger.SaveChanges(contentEditWebPart);
                         #endregion
                         newWeb.Update();
+                        newWeb.Dispose();
 
                     }
 
@@ -649,6 +661,13 @@ namespace PortalGenerator
                                                  "Error", 6, e);
                     return false;
                 }
+                finally
+                {
+                    if (web != null)
+                        web.Dispose();
+                    if (site != null)
+                        site.Dispose();
+                }
                 return true;
             }
 
@@ -725,52 +744,58 @@ namespace PortalGenerator
                 char[] delimiter = { ';' };
                 FileStream projFile = new FileStream(projektplanFilename, FileMode.Open);
                 StreamReader reader = new StreamReader(projFile, System.Text.Encoding.UTF7);
-                string line;
-                // The first line is the column header and is skipped.
-                line = reader.ReadLine(); // Head line
-                line = reader.ReadLine();
-                // Reading stops at end of file or at the first blank or whitespace-only line; rows
-                // after a blank line are ignored.
-                while ((line != null) && (line.Trim().Length > 0))
+                try
                 {
-                    //ProjektId;Vorgangsname;Anfangsmonat;Anfangstermin;Endmonat;Endtermin;Jahr1;Jahr2;Jahr3;Jahr4;Jahr5;Jahr6;Jahr7;Jahr8;Jahr9;Jahr10;AufZeitEinheit;Jahr;Monat;Meilenstein;AnzMonate;Gliederungsnummer;Ebene;Vorgängernamen
-
-                    string[] fields = line.Split(delimiter, 7); // Wir brauchen eigentlich bloss line[0]-lime[5]
-                    ProjektplanItem item = new ProjektplanItem();
-                    item.Nr = int.Parse(fields[0].Trim());
-                    item.Vorgangsname = fields[1].Trim();
-                    item.AnfangsTermin = DateTime.Parse(fields[3].Trim());
-                    item.EndTermin = DateTime.Parse(fields[5].Trim());
-                    // The milestone flag is read from the end of the seventh split part, which holds
-                    // the rest of the line including all later columns, so only a line whose last
-                    // column ends in "Ja" is treated as a milestone.
-                    if (fields[fields.GetUpperBound(0)].EndsWith("Ja")) // letzte Spalte!
-                    {
-                        // The predecessor numbers are taken between the first and the last double
-                        // quote on the line; a milestone line with no quotes makes Substring throw
-                        // and the whole read fails.
-                        int braceStart = line.IndexOf("\"");
-                        int braceEnd = line.LastIndexOf("\"");
-                        string braces = line.Substring(braceStart + 1, braceEnd - braceStart - 1);
-                        string[] numbers = braces.Split(delimiter);
-                        for (int i = 0; i <= numbers.GetUpperBound(0); i++)
-                        {
-                            item.Vorgaenger.Add(int.Parse(numbers[i].Trim()));
-                        }
-                        item.Meilenstein = true;
-                    }
-                    else
-                    {
-                        item.Meilenstein = false;
-                    }
-                    ret.Add(item);
-                    // This counter is static and never reset, so a second Run in the same process
-                    // adds to the earlier total; it is the divisor for the 90–100 progress bands.
-                    _totalNumberOfProjectPlanItems++;
-
+                    string line;
+                    // The first line is the column header and is skipped.
+                    line = reader.ReadLine(); // Head line
                     line = reader.ReadLine();
+                    // Reading stops at end of file or at the first blank or whitespace-only line; rows
+                    // after a blank line are ignored.
+                    while ((line != null) && (line.Trim().Length > 0))
+                    {
+                        //ProjektId;Vorgangsname;Anfangsmonat;Anfangstermin;Endmonat;Endtermin;Jahr1;Jahr2;Jahr3;Jahr4;Jahr5;Jahr6;Jahr7;Jahr8;Jahr9;Jahr10;AufZeitEinheit;Jahr;Monat;Meilenstein;AnzMonate;Gliederungsnummer;Ebene;Vorgängernamen
+
+                        string[] fields = line.Split(delimiter, 7); // Wir brauchen eigentlich bloss line[0]-lime[5]
+                        ProjektplanItem item = new ProjektplanItem();
+                        item.Nr = int.Parse(fields[0].Trim());
+                        item.Vorgangsname = fields[1].Trim();
+                        item.AnfangsTermin = DateTime.Parse(fields[3].Trim());
+                        item.EndTermin = DateTime.Parse(fields[5].Trim());
+                        // The milestone flag is read from the end of the seventh split part, which holds
+                        // the rest of the line including all later columns, so only a line whose last
+                        // column ends in "Ja" is treated as a milestone.
+                        if (fields[fields.GetUpperBound(0)].EndsWith("Ja")) // letzte Spalte!
+                        {
+                            // The predecessor numbers are taken between the first and the last double
+                            // quote on the line; a milestone line with no quotes makes Substring throw
+                            // and the whole read fails.
+                            int braceStart = line.IndexOf("\"");
+                            int braceEnd = line.LastIndexOf("\"");
+                            string braces = line.Substring(braceStart + 1, braceEnd - braceStart - 1);
+                            string[] numbers = braces.Split(delimiter);
+                            for (int i = 0; i <= numbers.GetUpperBound(0); i++)
+                            {
+                                item.Vorgaenger.Add(int.Parse(numbers[i].Trim()));
+                            }
+                            item.Meilenstein = true;
+                        }
+                        else
+                        {
+                            item.Meilenstein = false;
+                        }
+                        ret.Add(item);
+                        // This counter is static and never reset, so a second Run in the same process
+                        // adds to the earlier total; it is the divisor for the 90–100 progress bands.
+                        _totalNumberOfProjectPlanItems++;
+
+                        line = reader.ReadLine();
+                    }
                 }
-                reader.Close();
+                finally
+                {
+                    reader.Close();
+                }
                 return ret;
             }
         }
