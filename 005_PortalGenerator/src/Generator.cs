@@ -56,6 +56,8 @@ namespace PortalGenerator
                     throw new ArgumentNullException("parms");
                 }
                 _parms = parms;
+                _totalNumberOfProducts = 0;
+                _totalNumberOfProjectPlanItems = 0;
 
                 // The whole definition and plan are read before anything is created on the server,
                 // so a bad input file leaves nothing behind.
@@ -785,8 +787,7 @@ namespace PortalGenerator
                             item.Meilenstein = false;
                         }
                         ret.Add(item);
-                        // This counter is static and never reset, so a second Run in the same process
-                        // adds to the earlier total; it is the divisor for the 90–100 progress bands.
+                        // This counter is reset by Run; it is the divisor for the 90–100 progress bands.
                         _totalNumberOfProjectPlanItems++;
 
                         line = reader.ReadLine();
@@ -1034,9 +1035,9 @@ namespace PortalGenerator
                     // Products are keyed by their id within the group; FindProdukt and the
                     // handbook list at 393 look them up by that id.
                     ret[node.SelectSingleNode("./child::ProduktgruppeRef").Attributes["link"].InnerText].Produkte.Add(node.Attributes["id"].InnerText, p);
-                    // Static and never reset, like the plan item counter; it counts every product,
-                    // with or without a template, while the 30–90 progress only advances for
-                    // template products, so that band can end below 90.
+                    // Reset by Run, like the plan item counter; it counts every product, with or
+                    // without a template, while the 30–90 progress only advances for template
+                    // products, so that band can end below 90.
                     _totalNumberOfProducts++;
                 }
                 return ret;
