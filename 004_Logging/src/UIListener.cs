@@ -70,9 +70,11 @@ namespace Logging
 		public override void Write(string message)
 		{
 			// With no subscribers, the message is dropped. Write and WriteLine both pass the text
-			// on unchanged, with no newline added.
-			if ( logMessageReceived != null )
-				logMessageReceived( message, category );
+			// on unchanged, with no newline added. The handler is read once, so an unsubscription
+			// on another thread cannot null it between the check and the call.
+			LogMessageReceivedHandler handler = logMessageReceived;
+			if ( handler != null )
+				handler( message, category );
 		}
 
 		/// <summary>
@@ -81,8 +83,9 @@ namespace Logging
 		/// <param name="message"></param>
 		public override void WriteLine(string message)
 		{
-			if ( logMessageReceived != null )
-				logMessageReceived( message, category );
+			LogMessageReceivedHandler handler = logMessageReceived;
+			if ( handler != null )
+				handler( message, category );
 		}
 	}
 }

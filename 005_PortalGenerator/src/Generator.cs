@@ -26,8 +26,9 @@ namespace PortalGenerator
         {
             UIListener.LogMessageReceived += delegate(string message, string category)
             {
-                if (LogMessageReceived != null)
-                    LogMessageReceived(message, category);
+                LogMessageReceivedHandler handler = LogMessageReceived;
+                if (handler != null)
+                    handler(message, category);
             };
         }
 
