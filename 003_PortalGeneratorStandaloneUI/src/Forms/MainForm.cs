@@ -23,6 +23,7 @@ namespace PortalGeneratorStandaloneUI.Forms
         private static extern IntPtr SendMessage(IntPtr hWnd, UInt32 Msg,
                                           IntPtr wParam, IntPtr lParam);
         private GeneratorParams _parms;
+        private readonly Font _messageFont = new Font("Courier New", 8);
 
         public MainForm()
         {
@@ -74,7 +75,7 @@ namespace PortalGeneratorStandaloneUI.Forms
             }
 
             // Print to UI
-            messagesBox.SelectionFont = new Font("Courier New", 8);
+            messagesBox.SelectionFont = _messageFont;
             // Font and colour must be set before SelectedText, because they apply only to the text
             // inserted next.
             messagesBox.SelectionColor = color;
@@ -106,7 +107,8 @@ namespace PortalGeneratorStandaloneUI.Forms
                     // WebAppChanged later opens the chosen entry as an SPSite.
                     foreach (SPSite site in webApp.Sites)
                     {
-                        m_comboBoxWebApp.Items.Add(site.Url);
+                        if (!m_comboBoxWebApp.Items.Contains(site.Url))
+                            m_comboBoxWebApp.Items.Add(site.Url);
                     }
                 }
             }
