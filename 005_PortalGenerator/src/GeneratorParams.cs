@@ -60,7 +60,9 @@ namespace PortalGenerator
             {
                 try
                 {
-                    return new SPSite(_parentSiteURL).OpenWeb().Url.Equals(_parentSiteURL.TrimEnd('/'), StringComparison.OrdinalIgnoreCase);
+                    using (SPSite site = new SPSite(_parentSiteURL))
+                    using (SPWeb web = site.OpenWeb())
+                        return web.Url.Equals(_parentSiteURL.TrimEnd('/'), StringComparison.OrdinalIgnoreCase);
                 }
                 catch (Exception)
                 {

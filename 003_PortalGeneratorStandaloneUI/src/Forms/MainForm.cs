@@ -109,6 +109,7 @@ namespace PortalGeneratorStandaloneUI.Forms
                     {
                         if (!m_comboBoxWebApp.Items.Contains(site.Url))
                             m_comboBoxWebApp.Items.Add(site.Url);
+                        site.Dispose();
                     }
                 }
             }
@@ -143,6 +144,8 @@ namespace PortalGeneratorStandaloneUI.Forms
 
                 // Stores the absolute URL of the opened web.
                 _parms.ParentSiteURL = ws.Url; 
+                ws.Dispose();
+                s.Dispose();
 
                                    // Update validness indicator
                 if (_parms.IsParentSiteURLValid)
@@ -273,7 +276,9 @@ namespace PortalGeneratorStandaloneUI.Forms
             {
                 // Server-relative, so UserSettingsChanged can pass it to OpenWeb.
                 m_comboBoxParentSite.Items.Add(w.ServerRelativeUrl);
+                w.Dispose();
             }
+            s.Dispose();
         }
     }
 }
