@@ -114,8 +114,8 @@ namespace PortalGenerator
                 }
                 catch (Exception e)
                 {
-                    Log.AddError("Fehler beim Anlegen der Hauptseite des Portals", 3, TraceEventType.Error,
-                                                 "Error", 6, e);
+                    Log.AddError("Fehler beim Anlegen der Hauptseite des Portals", Priority.High, TraceEventType.Error,
+                                                 Category.Error, EventID.MyOperation, e);
                     return false;
                 }
                 finally
@@ -162,8 +162,8 @@ namespace PortalGenerator
                 }
                 catch (Exception e)
                 {
-                    Log.AddError("Fehler beim Löschen aller Listen im Portal", 3, TraceEventType.Error,
-                                                 "Error", 6, e);
+                    Log.AddError("Fehler beim Löschen aller Listen im Portal", Priority.High, TraceEventType.Error,
+                                                 Category.Error, EventID.MyOperation, e);
                     return false;
                 }
 
@@ -187,44 +187,44 @@ namespace PortalGenerator
 
 
 
-                    Log.AddInformation("Entscheidungspunkte werden eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Entscheidungspunkte werden eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _entscheidungsPunkte = ReadEntscheidungspunkte(doc);
 
 
-                    Log.AddInformation("Ablaufentscheidungspunkte werden eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Ablaufentscheidungspunkte werden eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _ablaufESPData = ReadAblaufEntscheidungspunkte(doc, _entscheidungsPunkte);
 
 
                     if (progress != null)
                         progress.Value = 2; // ESP Ablaufentscheidungspunkte 
-                    Log.AddInformation("Produkte werden eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Produkte werden eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _produktGruppen = ReadProduktGruppen(doc, _entscheidungsPunkte);
 
 
                     if (progress != null)
                         progress.Value = 4;
-                    Log.AddInformation("Erzeugende Abhängigkeiten werden eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Erzeugende Abhängigkeiten werden eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _abhaengigkeiten = ReadErzeugendeAbhaengigkeiten(doc);
                     _projektHandbuchZuProdukte = FindProjekthandbuchAbhaengigkeit(doc, _abhaengigkeiten);
                     if (progress != null)
                         progress.Value = 6;
-                    Log.AddInformation("Aktivitäten werden eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Aktivitäten werden eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _aktivitaeten = ReadAktivitaeten(doc, _produktGruppen);
                     if (progress != null)
                         progress.Value = 8;
-                    Log.AddInformation("Projektplan wird eingelesen...", 1, TraceEventType.Information,
-                                                 "Information", 6);
+                    Log.AddInformation("Projektplan wird eingelesen...", Priority.Low, TraceEventType.Information,
+                                                 Category.Information, EventID.MyOperation);
                     _projektPlan = ReadProjektplan(_parms.VMXTProjektplanFile);
                 }
                 catch (Exception e)
                 {
-                    Log.AddError("Fehler beim Einlesen der V-Modell XT Definition", 3, TraceEventType.Error,
-                                                 "Error", 6, e);
+                    Log.AddError("Fehler beim Einlesen der V-Modell XT Definition", Priority.High, TraceEventType.Error,
+                                                 Category.Error, EventID.MyOperation, e);
                     return false;
                 }
                 return true;
@@ -242,8 +242,8 @@ namespace PortalGenerator
                     site = new SPSite(_parms.FullSiteURL);
                     web = site.OpenWeb();
 
-                    Log.AddInformation("Bearbeitungszustand Auswahlfeld als Webseitespalte anlegen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Bearbeitungszustand Auswahlfeld als Webseitespalte anlegen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                     if (progress != null)
                         progress.Value = 20; // Bearbeitungszustand als Webseitespalte
@@ -260,8 +260,8 @@ namespace PortalGenerator
                     field.Update();
 
 
-                    Log.AddInformation("Entscheidungspunkte Liste erstellen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Entscheidungspunkte Liste erstellen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
 
                     if (progress != null)
@@ -274,8 +274,8 @@ namespace PortalGenerator
 
                     Guid guid = listCollection.Add("Entscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
 
-                    Log.AddInformation("Entscheidungspunkte Liste füllen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Entscheidungspunkte Liste füllen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                     if (progress != null)
                         progress.Value = 22; // Entscheidunmgspunkte Liste füllen
@@ -295,8 +295,8 @@ namespace PortalGenerator
                     nullItem["Titel"] = "Kein";
                     nullItem.Update();
 
-                    Log.AddInformation("Entscheidungspunkte Lookup Feld erstellen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Entscheidungspunkte Lookup Feld erstellen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
 
                     if (progress != null)
@@ -306,8 +306,8 @@ namespace PortalGenerator
                     web.Fields["Entscheidungspunkt"].Update();
 
 
-                    Log.AddInformation("Ablaufentscheidungspunkte Liste erstellen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Ablaufentscheidungspunkte Liste erstellen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
 
                     if (progress != null)
@@ -316,8 +316,8 @@ namespace PortalGenerator
                     Guid guid2 = listCollection.Add("Ablaufentscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
                     SPList list2 = listCollection.GetList(guid2, true);
 
-                    Log.AddInformation("Entscheidungspunkte Spalte zu Ablaufentscheidungspunkte Liste hinzufügen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Entscheidungspunkte Spalte zu Ablaufentscheidungspunkte Liste hinzufügen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                     if (progress != null)
                         progress.Value = 25; // Entscheidunmgspunkte Lookup Feld zur Ablaufentscheidungsliste hinzufügen
@@ -327,8 +327,8 @@ namespace PortalGenerator
                     list2.Fields.Add(entscheidungspunktField);
                     list2.Fields["Entscheidungspunkt"].Update();
 
-                    Log.AddInformation("Nachfolger Spalte erstellen und der Ablaufentscheidungspunkt Liste hinzufügen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Nachfolger Spalte erstellen und der Ablaufentscheidungspunkt Liste hinzufügen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
 
                     if (progress != null)
@@ -339,8 +339,8 @@ namespace PortalGenerator
                     list2.Fields[nachfolgerFieldGUID].Update();
                     SPFieldMultiChoice nachfolgerField = (SPFieldMultiChoice)list2.Fields[nachfolgerFieldGUID];
 
-                    Log.AddInformation("Auswahlmöglichkeiten der Nachfolger Spalte füllen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Auswahlmöglichkeiten der Nachfolger Spalte füllen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                     if (progress != null)
                         progress.Value = 27; // Auswahlmöglichkeiten für Nachfolgespalte füllen
@@ -350,8 +350,8 @@ namespace PortalGenerator
                     nachfolgerField.Update();
                     list2.Update();
 
-                    Log.AddInformation("Ablaufentscheidungspunkte Liste mit Daten aus V-Modell XT Definition füllen", 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Ablaufentscheidungspunkte Liste mit Daten aus V-Modell XT Definition füllen", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                     if (progress != null)
                         progress.Value = 28; // Ablaufentscheidungspunkte Liste füllen
@@ -390,8 +390,8 @@ namespace PortalGenerator
                         // replaced; two groups giving the same URL make the second Add fail and
                         // stop the build.
                         string webName = produktGruppen.Value.Titel;
-                        Log.AddInformation("Erstelle Unterwebseite für Produktgruppe " + webName, 1, TraceEventType.Information,
-                            "Information", 6);
+                        Log.AddInformation("Erstelle Unterwebseite für Produktgruppe " + webName, Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
                         //web erstellen 
                         SPWeb newWeb = web.Webs.Add(RemoveUmlaute(webName.Replace(" ", "")), webName, "",
                                         _parms.LocaleID, "VMODELL#2", false, false);
@@ -433,8 +433,8 @@ namespace PortalGenerator
                                 // The file name uses RemoveUmlaute, which also turns "/" into a
                                 // space, so a name containing "/" gives no extra folder level.
                                 string dest = library.RootFolder + "/" + RemoveUmlaute(produkte.Value.Name) + ".rtf";
-                                Log.AddInformation("Füge " + dest + " hinzu", 1, TraceEventType.Information,
-                            "Information", 6);
+                                Log.AddInformation("Füge " + dest + " hinzu", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
 
                                 SPFile file = library.RootFolder.Files.Add(dest, prodFile, true);
                                 SPListItem libraryItem = file.Item;
@@ -459,8 +459,8 @@ namespace PortalGenerator
                                     // Produkt gehört zum Projekthandbuch, also Link zum Produkt auch auf der Projekthandbuch-Seite
                                     //
                                     SPListItem projektListItem = externalDocuments.Items.Add();
-                                    Log.AddInformation("Full URL " + s, 1, TraceEventType.Information,
-                                            "Information", 6);
+                                    Log.AddInformation("Full URL " + s, Priority.Low, TraceEventType.Information,
+                                            Category.Information, EventID.MyOperation);
                                     projektListItem["URL"] = s;
                                     projektListItem.Update();
                                 }
@@ -486,8 +486,8 @@ namespace PortalGenerator
                         // skipped, but SaveChanges is still called with null.
                         if (contentEditWebPart != null)
                         {
-                            Log.AddInformation("ContentEditorWebPart ID = " + contentEditWebPart.ID, 1,
-                                TraceEventType.Information, "Information", 6);
+                            Log.AddInformation("ContentEditorWebPart ID = " + contentEditWebPart.ID, Priority.Low,
+                                TraceEventType.Information, Category.Information, EventID.MyOperation);
                             XmlDocument cDoc = new XmlDocument();
                             XmlElement cElem = cDoc.CreateElement("Content");
                             cElem.InnerText = produktGruppen.Value.Beschreibung;
@@ -564,8 +564,8 @@ namespace PortalGenerator
                             Aktivitaet aktivitaet = FindAktivitaet(_aktivitaeten, projektplanTask.Vorgangsname);
                             if (aktivitaet == null)
                             {
-                                Log.AddInformation("Aktivität " + projektplanTask.Vorgangsname + " nicht gefunden!", 2, TraceEventType.Warning,
-                                                                     "Warning", 6);
+                                Log.AddInformation("Aktivität " + projektplanTask.Vorgangsname + " nicht gefunden!", Priority.Medium, TraceEventType.Warning,
+                                                                     Category.Warning, EventID.MyOperation);
                             }
                             else
                             {
@@ -576,8 +576,8 @@ namespace PortalGenerator
                                 Produkt prod = aktivitaet.Produkt;
                                 if (prod == null)
                                 {
-                                    Log.AddInformation("Aktivität " + projektplanTask.Vorgangsname + " hat keine Produktreferenz!", 2, TraceEventType.Warning,
-                                                                     "Warning", 6);
+                                    Log.AddInformation("Aktivität " + projektplanTask.Vorgangsname + " hat keine Produktreferenz!", Priority.Medium, TraceEventType.Warning,
+                                                                     Category.Warning, EventID.MyOperation);
                                 }
                                 else
                                 {
@@ -587,8 +587,8 @@ namespace PortalGenerator
                                     }
                                     else
                                     {
-                                        Log.AddInformation("Produkt " + prod.Name + " hat keine SPInternalUrl!", 2, TraceEventType.Warning,
-                                                                     "Warning", 6);
+                                        Log.AddInformation("Produkt " + prod.Name + " hat keine SPInternalUrl!", Priority.Medium, TraceEventType.Warning,
+                                                                     Category.Warning, EventID.MyOperation);
                                     }
                                 }
                             }
@@ -655,13 +655,13 @@ namespace PortalGenerator
                     ovWebpart.Title = "Projekt im Überblick";
                     manager.AddWebPart(ovWebpart, "Right", 3);
 
-                    Log.AddInformation("Fertig!", 1, TraceEventType.Information,
-                        "Information", 6);
+                    Log.AddInformation("Fertig!", Priority.Low, TraceEventType.Information,
+                        Category.Information, EventID.MyOperation);
                 }
                 catch (Exception e)
                 {
-                    Log.AddError("Fehler beim Anlegen des Portals", 3, TraceEventType.Error,
-                                                 "Error", 6, e);
+                    Log.AddError("Fehler beim Anlegen des Portals", Priority.High, TraceEventType.Error,
+                                                 Category.Error, EventID.MyOperation, e);
                     return false;
                 }
                 finally
@@ -1093,8 +1093,8 @@ namespace PortalGenerator
                 SPWeb web = site.OpenWeb("/SiteDirectory");
                 foreach (SPWeb deleteWeb in web.Webs)
                 {
-                    Log.AddInformation("Lösche Web " + deleteWeb.Url, 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation("Lösche Web " + deleteWeb.Url, Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
                     DeleteWeb(deleteWeb);
                 }
             }
@@ -1124,8 +1124,8 @@ namespace PortalGenerator
                 SPWeb web = site.OpenWeb();
                 foreach (SPListTemplate temp in web.ListTemplates)
                 {
-                    Log.AddInformation(temp.Name, 1, TraceEventType.Information,
-                            "Information", 6);
+                    Log.AddInformation(temp.Name, Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
                 }
             }
         }
@@ -1150,8 +1150,8 @@ namespace PortalGenerator
                 // The uploaded form becomes the library's document template through
                 // DocumentTemplateUrl.
                 string destination = formsLib.RootFolder + "/forms/template.xsn";
-                Log.AddInformation("Füge " + destination + " hinzu", 1, TraceEventType.Information,
-                            "Information", 6);
+                Log.AddInformation("Füge " + destination + " hinzu", Priority.Low, TraceEventType.Information,
+                            Category.Information, EventID.MyOperation);
                 formsLib.RootFolder.Files.Add(destination, data, true);
                 formsLib.DocumentTemplateUrl = destination;
                 formsLib.Update();

@@ -45,7 +45,7 @@ namespace PortalGeneratorStandaloneUI.Forms
             const int WM_VSCROLL = 277;
             const int SB_BOTTOM = 7;
             IntPtr ptrWparam = new IntPtr(SB_BOTTOM);
-            IntPtr ptrLparam = new IntPtr(0);
+            IntPtr ptrLparam = IntPtr.Zero;
             SendMessage(tb.Handle, WM_VSCROLL, ptrWparam, ptrLparam);
         }
 
@@ -60,10 +60,10 @@ namespace PortalGeneratorStandaloneUI.Forms
             Color color = Color.Black;
 
             // Set message color
-            if (category.Contains("Error"))
+            if (category.Contains(Category.Error))
                 color = Color.Red;
 
-            else if (category.Contains("Warning"))
+            else if (category.Contains(Category.Warning))
                 color = Color.DarkOrange;
 
             // Align message
