@@ -71,12 +71,11 @@ namespace CollabXTWebParts
                     string html = String.Format("<a href='{0}/{1}/Forms/DispForm.aspx?ID={2}'>{3}</a>", HttpUtility.HtmlAttributeEncode(web.Url), HttpUtility.HtmlAttributeEncode(produktList.RootFolder.ToString()), id, HttpUtility.HtmlEncode(name));
                     string status = (string)item["Bearbeitungszustand"];
                     string ampelImg = "ampel_rot.jpg";
-                    object val = status;
 
                     // These states differ from the task statuses, for example "Nicht Begonnen"
                     // with a capital B and "Fertig gestellt". Unknown or empty states fall back to
                     // red.
-                    switch ((string)val)
+                    switch (status)
                     {
                             case "Nicht Begonnen":
                         case "Wartet auf jemand anderen":

@@ -44,9 +44,9 @@ namespace CollabXTWebParts
 
             // With an empty list the total is zero, so every share is 0 and no bar is drawn. This
             // avoids dividing zero by zero.
-            double gruenPercent = gesamt > 0 ? ((double)grueneAnzahl) / ((double)gesamt) : 0;
-            double orangePercent = gesamt > 0 ? ((double)orangeAnzahl) / ((double)gesamt) : 0;
-            double rotPercent = gesamt > 0 ? ((double)roteAnzahl) / ((double)gesamt) : 0;
+            double gruenPercent = gesamt > 0 ? (double)grueneAnzahl / gesamt : 0;
+            double orangePercent = gesamt > 0 ? (double)orangeAnzahl / gesamt : 0;
+            double rotPercent = gesamt > 0 ? (double)roteAnzahl / gesamt : 0;
            
             // ------------ Darstellung 
 
@@ -60,7 +60,7 @@ namespace CollabXTWebParts
 
             // The z-index 3 text layer sits over the z-index 1 color layers. The percentage is
             // truncated, so 2 of 3 finished shows 66%.
-            writer.Write("<div style='z-index: " + 3 + "; width:100%; height:20px; position:absolute; top:0px; left:0px; text-align: center;'>Aufgaben abgeschlossen: " + (int)(gruenPercent*100) +"% </div>");
+            writer.Write("<div style='z-index: 3; width:100%; height:20px; position:absolute; top:0px; left:0px; text-align: center;'>Aufgaben abgeschlossen: " + (int)(gruenPercent*100) +"% </div>");
             writer.Write("<div style='background-color:" + _gruenColor + "; z-index:1; width: " + (int)(200 * gruenPercent) + "px; position:absolute; left:0px; top:0px;height:20px;'></div>");
             // Each segment starts where the one before it ends. Example: 3 finished, 1 active and
             // 2 open give widths of 100, 33 and 66 px. Red starts at 133 px, so the truncated

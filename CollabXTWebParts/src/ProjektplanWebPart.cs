@@ -73,9 +73,7 @@ namespace CollabXTWebParts
                             // unknown or empty status shows red.
                             string color = _rotColor;
 
-                            object value = item["Status"];
-                            string val = (string)value;
-                            switch (val)
+                            switch ((string)item["Status"])
                             { 
                                 case "Nicht begonnen":
                                 case "Wartet auf jemand anderen":
