@@ -272,7 +272,7 @@ namespace PortalGenerator
                     SPListTemplateType templateType = SPListTemplateType.GenericList; // CustomList
 
 
-                    Guid guid = listCollection.Add("Entscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
+                    Guid entscheidungspunkteGuid = listCollection.Add("Entscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
 
                     Log.AddInformation("Entscheidungspunkte Liste füllen", Priority.Low, TraceEventType.Information,
                             Category.Information, EventID.MyOperation);
@@ -281,17 +281,17 @@ namespace PortalGenerator
                         progress.Value = 22; // Entscheidunmgspunkte Liste füllen
 
 
-                    SPList list = listCollection.GetList(guid, true);
+                    SPList entscheidungspunkteList = listCollection.GetList(entscheidungspunkteGuid, true);
                     foreach (KeyValuePair<string, string> entry in _entscheidungsPunkte)
                     {
-                        SPListItem item = list.Items.Add();
+                        SPListItem item = entscheidungspunkteList.Items.Add();
                         item["Titel"] = entry.Value;
                         item.Update();
                     }
 
-                    // Products without a decision point at 385 are linked to this "Kein" row, so
+                    // Products without a decision point are linked to this "Kein" row, so
                     // it has to exist before any library item is written.
-                    SPListItem nullItem = list.Items.Add();
+                    SPListItem nullItem = entscheidungspunkteList.Items.Add();
                     nullItem["Titel"] = "Kein";
                     nullItem.Update();
 
@@ -302,7 +302,7 @@ namespace PortalGenerator
                     if (progress != null)
                         progress.Value = 23; // Entscheidungspunkte Lookup Feld erstellen
                     //Lookup Feld Entscheidunmgspunkt erstellen
-                    web.Fields.AddLookup("Entscheidungspunkt", guid, true);
+                    web.Fields.AddLookup("Entscheidungspunkt", entscheidungspunkteGuid, true);
                     web.Fields["Entscheidungspunkt"].Update();
 
 
@@ -313,8 +313,8 @@ namespace PortalGenerator
                     if (progress != null)
                         progress.Value = 24; // Ablaufentscheidunmgspunkte Liste erstellen 
                     //Ablaufentscheidunmgspunkte Liste erstellen
-                    Guid guid2 = listCollection.Add("Ablaufentscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
-                    SPList list2 = listCollection.GetList(guid2, true);
+                    Guid ablaufGuid = listCollection.Add("Ablaufentscheidungspunkte", "VMXT Internal. Diese Liste nicht aendern!", templateType);
+                    SPList ablaufList = listCollection.GetList(ablaufGuid, true);
 
                     Log.AddInformation("Entscheidungspunkte Spalte zu Ablaufentscheidungspunkte Liste hinzufügen", Priority.Low, TraceEventType.Information,
                             Category.Information, EventID.MyOperation);
@@ -324,8 +324,8 @@ namespace PortalGenerator
 
                     //Entscheidunmgspunkte Lookup Feld zur Ablaufentscheidungsliste hinzufügen
                     SPField entscheidungspunktField = web.AvailableFields["Entscheidungspunkt"];
-                    list2.Fields.Add(entscheidungspunktField);
-                    list2.Fields["Entscheidungspunkt"].Update();
+                    ablaufList.Fields.Add(entscheidungspunktField);
+                    ablaufList.Fields["Entscheidungspunkt"].Update();
 
                     Log.AddInformation("Nachfolger Spalte erstellen und der Ablaufentscheidungspunkt Liste hinzufügen", Priority.Low, TraceEventType.Information,
                             Category.Information, EventID.MyOperation);
@@ -335,9 +335,9 @@ namespace PortalGenerator
                         progress.Value = 26; // Nachfolger Spalte erstellen und der Ablaufentscheidungspunkt Liste hinzufügen
 
                     //Nachfolger Spalte der Ablaufentscheidungsliste hinzufügen
-                    string nachfolgerFieldGUID = list2.Fields.Add("Nachfolger", SPFieldType.MultiChoice, false);
-                    list2.Fields[nachfolgerFieldGUID].Update();
-                    SPFieldMultiChoice nachfolgerField = (SPFieldMultiChoice)list2.Fields[nachfolgerFieldGUID];
+                    string nachfolgerFieldGUID = ablaufList.Fields.Add("Nachfolger", SPFieldType.MultiChoice, false);
+                    ablaufList.Fields[nachfolgerFieldGUID].Update();
+                    SPFieldMultiChoice nachfolgerField = (SPFieldMultiChoice)ablaufList.Fields[nachfolgerFieldGUID];
 
                     Log.AddInformation("Auswahlmöglichkeiten der Nachfolger Spalte füllen", Priority.Low, TraceEventType.Information,
                             Category.Information, EventID.MyOperation);
@@ -348,7 +348,7 @@ namespace PortalGenerator
                     foreach (AblaufEntscheidungspunkt ablauf in _ablaufESPData)
                         nachfolgerField.Choices.Add(ablauf.Name);
                     nachfolgerField.Update();
-                    list2.Update();
+                    ablaufList.Update();
 
                     Log.AddInformation("Ablaufentscheidungspunkte Liste mit Daten aus V-Modell XT Definition füllen", Priority.Low, TraceEventType.Information,
                             Category.Information, EventID.MyOperation);
@@ -358,11 +358,11 @@ namespace PortalGenerator
                     //Ablaufentscheidunmgspunkte Liste mit Daten aus XML Datei füllen
                     foreach (AblaufEntscheidungspunkt ablauf in _ablaufESPData)
                     {
-                        SPListItem item = list2.Items.Add();
+                        SPListItem item = ablaufList.Items.Add();
                         item["Titel"] = ablauf.Name;
                         // FindEntscheidungspunktByName gives 0 when the title is missing or
                         // appears more than once; the lookup is then stored as 0.
-                        item["Entscheidungspunkt"] = FindEntscheidungspunktByName(list, ablauf.EntscheidungsPunkt);
+                        item["Entscheidungspunkt"] = FindEntscheidungspunktByName(entscheidungspunkteList, ablauf.EntscheidungsPunkt);
                         // Multi-choice values are stored as ";#"-delimited text with a leading and
                         // trailing delimiter; two successors "A" and "B" become ";#A;#B;#", and no
                         // successors give ";#".
@@ -412,7 +412,7 @@ namespace PortalGenerator
 
                         library.Update();
 
-                        int count2 = 0;
+                        int libraryItemCount = 0;
                         // Produkte speichern
                         foreach (KeyValuePair<string, Produkt> produkte in produktGruppen.Value.Produkte)
                         {
@@ -424,7 +424,7 @@ namespace PortalGenerator
                                     // 40 this is 30 + (int)(60 * 40 / 120.0) = 50. Count only
                                     // rises when progress is set, and the divisor is never zero
                                     // here because this branch needs at least one product.
-                                    int done = 30 + (int)(60 * ((double)count / (double)_totalNumberOfProducts));
+                                    int done = 30 + (int)(60 * ((double)count / _totalNumberOfProducts));
                                     progress.Value = done;
                                     count++;
                                 }
@@ -440,16 +440,16 @@ namespace PortalGenerator
                                 SPListItem libraryItem = file.Item;
 
                                 string entscheidungspunkt = produkte.Value.EntscheidungsPunkt != null ? produkte.Value.EntscheidungsPunkt : "Kein";
-                                libraryItem["Entscheidungspunkt"] = FindEntscheidungspunktByName(list, entscheidungspunkt);
+                                libraryItem["Entscheidungspunkt"] = FindEntscheidungspunktByName(entscheidungspunkteList, entscheidungspunkt);
                                 libraryItem.Update();
 
-                                count2++;
+                                libraryItemCount++;
 
                                 // The DispForm ID is the running count of templates added to this
                                 // library, so it matches the item ID only while each group library
                                 // starts empty. The text after ", " is the link description in the
                                 // URL field format.
-                                string s = String.Format("{0}/{1}/Forms/DispForm.aspx?ID={2}, {3}", newWeb.Url, library.RootFolder, count2, produkte.Value.Name);
+                                string s = String.Format("{0}/{1}/Forms/DispForm.aspx?ID={2}, {3}", newWeb.Url, library.RootFolder, libraryItemCount, produkte.Value.Name);
                                 produkte.Value.SPInternalUrl = s;
                                 // Only products reached from the project handbook also get a link
                                 // in the "Hyperlinks" list.
@@ -470,10 +470,10 @@ namespace PortalGenerator
 
                         #region Add Beschreibunginhalt to content editor webpart
 
-                        SPLimitedWebPartManager mananger = newWeb.GetLimitedWebPartManager("default.aspx",
+                        SPLimitedWebPartManager webPartManager = newWeb.GetLimitedWebPartManager("default.aspx",
                                                                         PersonalizationScope.Shared);
                         ContentEditorWebPart contentEditWebPart = null;
-                        foreach (System.Web.UI.WebControls.WebParts.WebPart w in mananger.WebParts)
+                        foreach (System.Web.UI.WebControls.WebParts.WebPart w in webPartManager.WebParts)
                         {
                             if (w.GetType() == typeof(ContentEditorWebPart))
                             {
@@ -493,7 +493,7 @@ namespace PortalGenerator
                             cElem.InnerText = produktGruppen.Value.Beschreibung;
                             contentEditWebPart.Content = cElem;
                         }
-                        mananger.SaveChanges(contentEditWebPart);
+                        webPartManager.SaveChanges(contentEditWebPart);
                         #endregion
                         newWeb.Update();
                         newWeb.Dispose();
@@ -513,8 +513,8 @@ namespace PortalGenerator
 
                     // ************      Projektplan      ********************
                     //Projekplan Liste erstellen und parameterisieren                    
-                    Guid guid3 = listCollection.Add("Projektplan", "VMXT Internal. Diese Liste nicht ändern!", templateType);
-                    SPList projektplanListe = listCollection.GetList(guid3, true);
+                    Guid projektplanGuid = listCollection.Add("Projektplan", "VMXT Internal. Diese Liste nicht ändern!", templateType);
+                    SPList projektplanListe = listCollection.GetList(projektplanGuid, true);
 
                     // The Projektplan list looks up "Aufgaben", so the tasks must be written
                     // before the plan items refer to them by ID.
@@ -530,7 +530,7 @@ namespace PortalGenerator
                     string vgFieldID = projektplanListe.Fields.Add("Vorgaenger", SPFieldType.MultiChoice, false);
                     SPFieldMultiChoice vgField = projektplanListe.Fields[vgFieldID] as SPFieldMultiChoice;
                     // Every plan number is a choice, so predecessor values written for milestones
-                    // at 556 are always valid choices.
+                    // below are always valid choices.
                     foreach (ProjektplanItem projektplanTask in _projektPlan)
                     {
                         vgField.Choices.Add(projektplanTask.Nr.ToString());
@@ -550,7 +550,7 @@ namespace PortalGenerator
                                 // Maps tasks onto 90–95; count only counts non-milestones while
                                 // the divisor counts all plan rows, so this band stays below 95.
                                 // With 40 rows and count 10 it gives 90 + (int)(5 * 0.25) = 91.
-                                int done = 90 + (int)(5 * ((double)count / (double)_totalNumberOfProjectPlanItems));
+                                int done = 90 + (int)(5 * ((double)count / _totalNumberOfProjectPlanItems));
                                 progress.Value = done; // Aktivitäten in Projektplan einfügen
                             }
 
@@ -595,7 +595,7 @@ namespace PortalGenerator
 
                             // The stored value is the running count, not the ID the server
                             // returns, so for the first three non-milestone rows it is 1, 2 and 3;
-                            // line 546 uses it as the lookup key into "Aufgaben".
+                            // the Projektplan items below use it as the lookup key into "Aufgaben".
                             projektplanTask.SPAufgabeID = count;
 
                             newAufgabeItem.Update();
@@ -609,7 +609,7 @@ namespace PortalGenerator
                         {
                             // Maps every plan row onto 95–100, for example 95 + (int)(5 * 20 /
                             // 40.0) = 97.
-                            int done = 95 + (int)(5 * ((double)count / (double)_totalNumberOfProjectPlanItems));
+                            int done = 95 + (int)(5 * ((double)count / _totalNumberOfProjectPlanItems));
                             progress.Value = done; // Aktivitäten in Projektplan einfügen
                             count++;
                         }
@@ -622,7 +622,7 @@ namespace PortalGenerator
                         if (!projektplanTask.Meilenstein)
                         {
                             // Milestones get no task item, so only non-milestones link to a task;
-                            // the ID set at 523 is the running count of tasks added, and this
+                            // the ID set above is the running count of tasks added, and this
                             // relies on the task list being empty before the first add so that
                             // item IDs start at 1.
                             newProjektplanItem[proaufgID] = projektplanTask.SPAufgabeID;
@@ -858,8 +858,7 @@ namespace PortalGenerator
                     pair.Value.Nachfolger.Clear();
                     foreach (string s in temp)
                     {
-                        string s2 = nachFolgerTemp[s].Name;
-                        pair.Value.Nachfolger.Add(s2);
+                        pair.Value.Nachfolger.Add(nachFolgerTemp[s].Name);
                     }
                 }
 
@@ -991,9 +990,8 @@ namespace PortalGenerator
                 string produktFile = prod.Name.Replace("/", " ");
                 filename = filename + "\\" + groupDir + "\\" + produktFile + ".rtf";
                 BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open));
-                byte[] ret = new byte[reader.BaseStream.Length];
                 // The file is read whole into memory; lengths above int range do not fit the cast.
-                ret = reader.ReadBytes((int)reader.BaseStream.Length);
+                byte[] ret = reader.ReadBytes((int)reader.BaseStream.Length);
                 reader.Close();
                 return ret;
             }
@@ -1024,7 +1022,7 @@ namespace PortalGenerator
 
                     // Only the exact text "Ja" counts as having a template; the Produktvorlage
                     // attribute must be present or this line throws.
-                    p.HasProduktvorlage = (node.Attributes["Produktvorlage"].InnerText == "Ja") ? true : false;
+                    p.HasProduktvorlage = node.Attributes["Produktvorlage"].InnerText == "Ja";
                     // p.SPInternalUrl wird in method BuildProjectPortal() gesetzt
 
                     XmlNode espNode = node.SelectSingleNode("./child::EntscheidungspunktRef");
@@ -1034,7 +1032,7 @@ namespace PortalGenerator
                     }
 
                     // Products are keyed by their id within the group; FindProdukt and the
-                    // handbook list at 393 look them up by that id.
+                    // handbook list in BuildProjectPortal look them up by that id.
                     ret[node.SelectSingleNode("./child::ProduktgruppeRef").Attributes["link"].InnerText].Produkte.Add(node.Attributes["id"].InnerText, p);
                     // Reset by Run, like the plan item counter; it counts every product, with or
                     // without a template, while the 30–90 progress only advances for template
@@ -1072,8 +1070,7 @@ namespace PortalGenerator
                 foreach (string file in Directory.GetFiles(filename))
                 {
                     BinaryReader reader = new BinaryReader(File.Open(file, FileMode.Open));
-                    byte[] data = new byte[reader.BaseStream.Length];
-                    data = reader.ReadBytes((int)reader.BaseStream.Length);
+                    byte[] data = reader.ReadBytes((int)reader.BaseStream.Length);
                     reader.Close();
 
                     // Keeps only the part after the last backslash, so the library uses the bare
@@ -1143,8 +1140,7 @@ namespace PortalGenerator
                 filename += "\\risiko_vorlage.xsn";
 
                 BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open));
-                byte[] data = new byte[reader.BaseStream.Length];
-                data = reader.ReadBytes((int)reader.BaseStream.Length);
+                byte[] data = reader.ReadBytes((int)reader.BaseStream.Length);
                 reader.Close();
 
                 // The uploaded form becomes the library's document template through
